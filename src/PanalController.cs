@@ -49,7 +49,11 @@ public class PanalController : MonoBehaviour {
     }
 
     public void OnClickBack() {
-        
+        BlackScreen.SetActive(true);
+        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 255f, 0.25f);
+
+        Back.SetActive(true);
+        Invoke("DisableCurrent", 0.1f);
     }
 
     public void OnClickExit() {
