@@ -12,7 +12,7 @@ namespace UnityEngine {
 		public const float Dt = 1f / 64;
 		public static List<GameObject> Objects = new List<GameObject>();
 		public static List<Coroutine> Routines = new List<Coroutine>();
-		public static List<Func<bool>> EachFrame = new List<Func<bool>>();
+		internal static List<Func<bool>> EachFrame = new List<Func<bool>>();
 		public static List<string> Said = new List<string>();
 		public static Action<string> Host;
 		public static bool Quit;
@@ -24,7 +24,7 @@ namespace UnityEngine {
 			Console.WriteLine(line);
 		}
 
-		public static void After(float delay, Action run) => timers.Add((Time.time + delay, run));
+		internal static void After(float delay, Action run) => timers.Add((Time.time + delay, run));
 
 		// Clears the scene, has the host build the named one, then enables what it holds.
 		public static void Load(string scene) {
@@ -52,7 +52,7 @@ namespace UnityEngine {
 		}
 
 		// Calls a script's method by name, as the engine's messages do; a script's exception is printed.
-		public static object Call(object target, string name, params object[] args) {
+		internal static object Call(object target, string name, params object[] args) {
 			var m = target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			try { return m?.Invoke(target, m.GetParameters().Length == 0 ? null : args); }
 			catch (TargetInvocationException e) { Say(e.InnerException.GetType().Name + ": " + e.InnerException.Message); return null; }
