@@ -99,7 +99,7 @@ public class ParkingStop : MonoBehaviour
             FR = true;
             Debug.Log("FsR");
         }
-        if (RL && RR && FL && FR)
+        if (RL && RR && FL && FR && !isCRRunning)
         {
             print("Yes");
             parkingCR = ParkingTime();
