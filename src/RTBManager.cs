@@ -26,20 +26,23 @@ public class RTBManager{
 					rTBScene.getRTBAdNetwork (sceneIndex, sceneID, requestedAdType, isFirstCall, userConsent);
 					// A winning network is passed on with its ad type and placement index so
 					// ObveRia can swap it in and load it.
-					rTBScene.onGetRTBInterstitialSuccess += (RequestedAdType adtype,int index, CAScene NewScene,bool isFirstCallFromAPI) => {
-						CALogManager.Instance.Log("RTBNetworkResponseInterface OnFetchCompletedWithNewScene");
-						ObveRia.Instance.replaceAndLoadRTBAdNetworkInSceneList (adtype, index, NewScene,isFirstCallFromAPI);
-					};
+					rTBScene.onGetRTBInterstitialSuccess -= OnFetchCompletedWithNewScene;
+					rTBScene.onGetRTBInterstitialSuccess += OnFetchCompletedWithNewScene;
+					rTBScene.onGetRTBInterstitialFail -= ObveRia.Instance.UpdateSceneFaildForRTB;
 					rTBScene.onGetRTBInterstitialFail += ObveRia.Instance.UpdateSceneFaildForRTB; 
 				} else {
 					rTBScene.getRTBAdNetwork (sceneIndex, sceneID, requestedAdType, isFirstCall, userConsent);
-					rTBScene.onGetRTBRewardedVideoSuccess += (RequestedAdType adtype,int index, CAScene NewScene,bool isFirstCallFromAPI) => {
-						CALogManager.Instance.Log("RTBNetworkResponseInterface OnFetchCompletedWithNewScene");
-						ObveRia.Instance.replaceAndLoadRTBAdNetworkInSceneList (adtype, index, NewScene,isFirstCallFromAPI);
-					};
+					rTBScene.onGetRTBRewardedVideoSuccess -= OnFetchCompletedWithNewScene;
+					rTBScene.onGetRTBRewardedVideoSuccess += OnFetchCompletedWithNewScene;
+					rTBScene.onGetRTBRewardedVideoFail -= ObveRia.Instance.UpdateSceneFaildForRTB;
 					rTBScene.onGetRTBRewardedVideoFail += ObveRia.Instance.UpdateSceneFaildForRTB;
 				}
 				break;
 		}
+	}
+
+	void OnFetchCompletedWithNewScene(RequestedAdType adtype,int index, CAScene NewScene,bool isFirstCallFromAPI){
+		CALogManager.Instance.Log("RTBNetworkResponseInterface OnFetchCompletedWithNewScene");
+		ObveRia.Instance.replaceAndLoadRTBAdNetworkInSceneList (adtype, index, NewScene,isFirstCallFromAPI);
 	}
 	}
