@@ -81,14 +81,14 @@ public class LevelSelection : MonoBehaviour {
     public void OnClickNext() {
         Current.SetActive(false);
         BlackScreen.SetActive(true);
-        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 255f, 0.25f);
+        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 1f, 0.25f);
         Next.SetActive(true);
 
     }
     public void OnClickBack() {
         Current.SetActive(false);
         BlackScreen.SetActive(true);
-        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 255f, 0.25f);
+        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 1f, 0.25f);
         Back.SetActive(true);
     }
     /// <summary>

@@ -35,7 +35,7 @@ public class PanalController : MonoBehaviour {
 
     public void OnClickNext() {
         BlackScreen.SetActive(true);
-        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 255f, 0.25f);
+        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 1f, 0.25f);
 
         Next.SetActive(true);
         // Next is activated at once, while the black screen fades in. Current is turned off 0.1 s
@@ -50,7 +50,7 @@ public class PanalController : MonoBehaviour {
 
     public void OnClickBack() {
         BlackScreen.SetActive(true);
-        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 255f, 0.25f);
+        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 1f, 0.25f);
 
         Back.SetActive(true);
         Invoke("DisableCurrent", 0.1f);
