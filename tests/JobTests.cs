@@ -93,7 +93,7 @@ public class JobTests {
 			Engine.Run(0.15f);
 			Assert.False(Find("MainPanel").activeSelf);
 		}
-		Assert.True(Get<Graphic>("BlackScreen").alpha > 1);
+		Assert.InRange(Get<Graphic>("BlackScreen").alpha, 0.5f, 0.7f);
 	}
 
 	[Fact]
@@ -183,7 +183,7 @@ public class JobTests {
 	public void LeavingACornerWithinThe3sCancelsParking() {
 		Engine.Load("DayTime");
 		Engine.Run(0.1f);
-		Do("enter Bus FL", "enter Bus FR", "enter Bus RL", "enter Bus RR");
+		Do("enter Bus FL", "enter Bus FR", "enter Bus RL", "enter Bus RR", "enter Bus Passenger1");
 		Engine.Run(1);
 		Do("exit Bus FL");
 		Engine.Run(3);
@@ -245,6 +245,7 @@ public class JobTests {
 		rtb.LoadAdNetworkFromAPI(0, 9, RequestedAdType.InterstitialAd, false, true);
 		Engine.Run(Engine.Dt);
 		Assert.Equal(9, ObveRia.Instance.sceneList[0].sceneID);
+		Assert.Equal(2, Engine.Said.Count(s => s.StartsWith("ObveRia loads")));
 	}
 
 	[Fact]
@@ -253,10 +254,12 @@ public class JobTests {
 		var rtb = new RTBManager(1);
 		rtb.LoadAdNetworkFromAPI(0, 7, RequestedAdType.RewardedVideoAd, true, true);
 		Engine.Run(Engine.Dt);
-		Assert.Contains("ObveRia: no fill for RewardedVideoAd at 0", Engine.Said);
-		RTBScene.noFill = false;
 		rtb.LoadAdNetworkFromAPI(0, 8, RequestedAdType.RewardedVideoAd, false, true);
 		Engine.Run(Engine.Dt);
-		Assert.Equal(8, ObveRia.Instance.sceneList[0].sceneID);
+		Assert.Equal(2, Engine.Said.Count(s => s == "ObveRia: no fill for RewardedVideoAd at 0"));
+		RTBScene.noFill = false;
+		rtb.LoadAdNetworkFromAPI(0, 9, RequestedAdType.RewardedVideoAd, false, true);
+		Engine.Run(Engine.Dt);
+		Assert.Equal(9, ObveRia.Instance.sceneList[0].sceneID);
 	}
 }
