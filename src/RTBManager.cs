@@ -25,17 +25,17 @@ public class RTBManager{
 				if (requestedAdType == RequestedAdType.InterstitialAd) {
 					rTBScene.getRTBAdNetwork (sceneIndex, sceneID, requestedAdType, isFirstCall, userConsent);
 					// A winning network is passed on with its ad type and placement index so
-					// ObveRia can swap it in and load it.
+					// ConsoliAds can swap it in and load it.
 					rTBScene.onGetRTBInterstitialSuccess -= OnFetchCompletedWithNewScene;
 					rTBScene.onGetRTBInterstitialSuccess += OnFetchCompletedWithNewScene;
-					rTBScene.onGetRTBInterstitialFail -= ObveRia.Instance.UpdateSceneFaildForRTB;
-					rTBScene.onGetRTBInterstitialFail += ObveRia.Instance.UpdateSceneFaildForRTB; 
+					rTBScene.onGetRTBInterstitialFail -= ConsoliAds.Instance.UpdateSceneFaildForRTB;
+					rTBScene.onGetRTBInterstitialFail += ConsoliAds.Instance.UpdateSceneFaildForRTB; 
 				} else {
 					rTBScene.getRTBAdNetwork (sceneIndex, sceneID, requestedAdType, isFirstCall, userConsent);
 					rTBScene.onGetRTBRewardedVideoSuccess -= OnFetchCompletedWithNewScene;
 					rTBScene.onGetRTBRewardedVideoSuccess += OnFetchCompletedWithNewScene;
-					rTBScene.onGetRTBRewardedVideoFail -= ObveRia.Instance.UpdateSceneFaildForRTB;
-					rTBScene.onGetRTBRewardedVideoFail += ObveRia.Instance.UpdateSceneFaildForRTB;
+					rTBScene.onGetRTBRewardedVideoFail -= ConsoliAds.Instance.UpdateSceneFaildForRTB;
+					rTBScene.onGetRTBRewardedVideoFail += ConsoliAds.Instance.UpdateSceneFaildForRTB;
 				}
 				break;
 		}
@@ -43,6 +43,6 @@ public class RTBManager{
 
 	void OnFetchCompletedWithNewScene(RequestedAdType adtype,int index, CAScene NewScene,bool isFirstCallFromAPI){
 		CALogManager.Instance.Log("RTBNetworkResponseInterface OnFetchCompletedWithNewScene");
-		ObveRia.Instance.replaceAndLoadRTBAdNetworkInSceneList (adtype, index, NewScene,isFirstCallFromAPI);
+		ConsoliAds.Instance.replaceAndLoadRTBAdNetworkInSceneList (adtype, index, NewScene,isFirstCallFromAPI);
 	}
 	}

@@ -1,4 +1,4 @@
-// Stand-in for the ConsoliAds ad SDK (ConsoliAds, ObveRia, RTBScene, CAScene, CALogManager,
+// Stand-in for the ConsoliAds ad SDK (ConsoliAds, RTBScene, CAScene, CALogManager,
 // RequestedAdType, RequestState): no ad server can be had. initialize starts the SDK's own use of
 // RTBManager; an RTB request is answered on a later frame with a win, or a no-fill once a test sets it.
 using System;
@@ -16,6 +16,7 @@ public class CAScene {
 
 public class ConsoliAds {
 	public static ConsoliAds Instance = new ConsoliAds();
+	public Dictionary<int, CAScene> sceneList = new Dictionary<int, CAScene>();
 
 	// One interstitial and one rewarded-video placement.
 	public void initialize(bool userConsent) {
@@ -23,6 +24,13 @@ public class ConsoliAds {
 		rtb.LoadAdNetworkFromAPI(0, 0, RequestedAdType.InterstitialAd, true, userConsent);
 		rtb.LoadAdNetworkFromAPI(1, 1, RequestedAdType.RewardedVideoAd, true, userConsent);
 	}
+
+	public void replaceAndLoadRTBAdNetworkInSceneList(RequestedAdType adType, int index, CAScene scene, bool isFirstCall) {
+		sceneList[index] = scene;
+		Debug.Log("ConsoliAds loads " + adType + " of scene " + scene.sceneID + " at " + index + (isFirstCall ? ", first call" : ""));
+	}
+
+	public void UpdateSceneFaildForRTB(RequestedAdType adType, int index) => Debug.Log("ConsoliAds: no fill for " + adType + " at " + index);
 }
 
 public class RTBScene {
@@ -42,18 +50,6 @@ public class RTBScene {
 			else (interstitial ? onGetRTBInterstitialSuccess : onGetRTBRewardedVideoSuccess)?.Invoke(adType, sceneIndex, new CAScene { sceneID = sceneID, adType = adType }, isFirstCall);
 		});
 	}
-}
-
-public class ObveRia {
-	public static ObveRia Instance = new ObveRia();
-	public Dictionary<int, CAScene> sceneList = new Dictionary<int, CAScene>();
-
-	public void replaceAndLoadRTBAdNetworkInSceneList(RequestedAdType adType, int index, CAScene scene, bool isFirstCall) {
-		sceneList[index] = scene;
-		Debug.Log("ObveRia loads " + adType + " of scene " + scene.sceneID + " at " + index + (isFirstCall ? ", first call" : ""));
-	}
-
-	public void UpdateSceneFaildForRTB(RequestedAdType adType, int index) => Debug.Log("ObveRia: no fill for " + adType + " at " + index);
 }
 
 public class CALogManager {

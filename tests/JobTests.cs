@@ -17,7 +17,7 @@ public class JobTests {
 		MainUtill.PlayBuySound = false;
 		moveTowards.startWalk = false;
 		RTBScene.noFill = false;
-		ObveRia.Instance = new ObveRia();
+		ConsoliAds.Instance = new ConsoliAds();
 	}
 
 	static GameObject Find(string name) => Engine.Objects.First(o => o.name == name);
@@ -224,13 +224,13 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void AdsInitialisationRequestsBothPlacementsAndTheWinsReachObveRiaOnALaterFrame() {
+	public void AdsInitialisationRequestsBothPlacementsAndTheWinsReachConsoliAdsOnALaterFrame() {
 		Engine.Load("Menu");
 		Engine.Run(Engine.Dt);
-		Assert.Empty(ObveRia.Instance.sceneList);
+		Assert.Empty(ConsoliAds.Instance.sceneList);
 		Engine.Run(Engine.Dt);
-		Assert.Equal(RequestedAdType.InterstitialAd, ObveRia.Instance.sceneList[0].adType);
-		Assert.Equal(RequestedAdType.RewardedVideoAd, ObveRia.Instance.sceneList[1].adType);
+		Assert.Equal(RequestedAdType.InterstitialAd, ConsoliAds.Instance.sceneList[0].adType);
+		Assert.Equal(RequestedAdType.RewardedVideoAd, ConsoliAds.Instance.sceneList[1].adType);
 		Assert.Equal(2, Engine.Said.Count(s => s == "RTBNetworkResponseInterface OnFetchCompletedWithNewScene"));
 	}
 
@@ -240,26 +240,26 @@ public class JobTests {
 		rtb.LoadAdNetworkFromAPI(0, 7, RequestedAdType.InterstitialAd, true, true);
 		rtb.LoadAdNetworkFromAPI(0, 8, RequestedAdType.InterstitialAd, false, true);
 		Engine.Run(Engine.Dt);
-		Assert.Single(Engine.Said, s => s.StartsWith("ObveRia loads"));
-		Assert.Equal(7, ObveRia.Instance.sceneList[0].sceneID);
+		Assert.Single(Engine.Said, s => s.StartsWith("ConsoliAds loads"));
+		Assert.Equal(7, ConsoliAds.Instance.sceneList[0].sceneID);
 		rtb.LoadAdNetworkFromAPI(0, 9, RequestedAdType.InterstitialAd, false, true);
 		Engine.Run(Engine.Dt);
-		Assert.Equal(9, ObveRia.Instance.sceneList[0].sceneID);
-		Assert.Equal(2, Engine.Said.Count(s => s.StartsWith("ObveRia loads")));
+		Assert.Equal(9, ConsoliAds.Instance.sceneList[0].sceneID);
+		Assert.Equal(2, Engine.Said.Count(s => s.StartsWith("ConsoliAds loads")));
 	}
 
 	[Fact]
-	public void NoFillReachesObveRiaAndAFailedPlacementAsksAgain() {
+	public void NoFillReachesConsoliAdsAndAFailedPlacementAsksAgain() {
 		RTBScene.noFill = true;
 		var rtb = new RTBManager(1);
 		rtb.LoadAdNetworkFromAPI(0, 7, RequestedAdType.RewardedVideoAd, true, true);
 		Engine.Run(Engine.Dt);
 		rtb.LoadAdNetworkFromAPI(0, 8, RequestedAdType.RewardedVideoAd, false, true);
 		Engine.Run(Engine.Dt);
-		Assert.Equal(2, Engine.Said.Count(s => s == "ObveRia: no fill for RewardedVideoAd at 0"));
+		Assert.Equal(2, Engine.Said.Count(s => s == "ConsoliAds: no fill for RewardedVideoAd at 0"));
 		RTBScene.noFill = false;
 		rtb.LoadAdNetworkFromAPI(0, 9, RequestedAdType.RewardedVideoAd, false, true);
 		Engine.Run(Engine.Dt);
-		Assert.Equal(9, ObveRia.Instance.sceneList[0].sceneID);
+		Assert.Equal(9, ConsoliAds.Instance.sceneList[0].sceneID);
 	}
 }
