@@ -11,7 +11,7 @@ public class LevelHandler : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         // Spawns only the first bus stop at the first position, so both arrays must be non-empty.
-        currentBusStop = Instantiate(busStops[0], busStopsPositions[0].transform.position, busStopsPositions[0].transform.rotation)as GameObject;;
+        currentBusStop = Instantiate(busStops[0], busStopsPositions[0].transform.position, busStopsPositions[0].transform.rotation);
     }
 
     /// <summary>

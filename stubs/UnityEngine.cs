@@ -104,13 +104,13 @@ namespace UnityEngine {
 		public string name { get; set; }
 		public override string ToString() => name;
 		public static implicit operator bool(Object o) => !ReferenceEquals(o, null);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
-			var g = (GameObject)original;
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object {
+			var g = original as GameObject;
 			var copy = new GameObject(g.name + "(Clone)") { tag = g.tag };
 			foreach (var c in g.GetComponents<Component>().Skip(1)) copy.Add(c.Copy());
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
-			return copy;
+			return copy as T;
 		}
 	}
 
